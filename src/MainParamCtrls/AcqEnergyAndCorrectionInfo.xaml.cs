@@ -47,7 +47,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
 
         private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-
+            (this.DataContext as ViewModels.AcqMainCtrlViewModel).EnergySelectionChanged.Execute(null);
         }
     }
 }

@@ -87,7 +87,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
             }
             // The scan type is set before the callback is registered and before binding, so
             // bindings first see a configured view model.
-            this.AcqMain.SetScanType(scanType);
+            this.AcqMain.SetScanType(scanType, this.AcqMain.CurrentDetectorMode);
 
             // Lets the view model refresh the table preview whenever it raises a position action.
             this.AcqMain.OnPositionAction(OnPostionAction);

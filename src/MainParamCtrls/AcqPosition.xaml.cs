@@ -1,3 +1,4 @@
+using NovelSPECTAcqDefine;
 using NovelSPECTAcqParamControl.MainParamCtrls.Models;
 using NovelSPECTScanGeneralControl;
 using NovelSPECTViewControl;
@@ -144,6 +145,19 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
             if (e.Key == Key.Return)
             {
                 (this.DataContext as ViewModels.AcqMainCtrlViewModel).CalcTablePositionCommand.Execute(null);
+            }
+        }
+
+        /// <summary>
+        /// A chosen probe mode goes out as "DetectorMode", so the main panel lists the patient
+        /// positions of that mode.
+        /// </summary>
+        private void ProbeMode_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            NovelValue probeMode = (sender as ComboBox).SelectedItem as NovelValue;
+            if (probeMode != null && this.ParamControlEventHandle != null)
+            {
+                this.ParamControlEventHandle.OnParamChanged(this, "DetectorMode", (NovelScanLocationParam.GantryDetectorMode)Convert.ToInt32(probeMode.Value));
             }
         }
 

@@ -11,7 +11,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
     [System.ComponentModel.DesignTimeVisible(false)]
     public partial class AcqStopConditionGeneral : UserControl, INovelSPECTScanParamControl
     {
-        private AcqStopConditionGeneralViewModel AcqStop { get; set; }
+        private Models.AcqStopConditionGeneralModel AcqStop { get; set; }
         #region INovelSPECTScanParamControl Members
         public string ParamControlName
         {

@@ -66,10 +66,13 @@ namespace NovelSPECTAcqParamControl.MorePositionCtrls
         }
 
 
+        /// <summary>
+        /// Handed on to the position panel, which raises its changes through it.
+        /// </summary>
         public INovelSPECTScanParamControlEventHandle ParamControlEventHandle
         {
-            get;
-            set;
+            get { return positionSet.ParamControlEventHandle; }
+            set { positionSet.ParamControlEventHandle = value; }
         }
 
         public object GetParamValue(string paramName)

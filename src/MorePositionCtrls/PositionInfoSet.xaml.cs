@@ -92,5 +92,35 @@ namespace NovelSPECTAcqParamControl.MorePositionCtrls
             acqPositionModel = positionModel as AcqPositionModel;
             this.tableGrid.DataContext = acqPositionModel;
         }
+
+        /// <summary>
+        /// The user's changes go out under the names that the main panel recomputes the table
+        /// positions on; the table preview then shows the result.
+        /// </summary>
+        private void RaiseParamChanged(string paramName, object paramData)
+        {
+            this.ParamControlEventHandle?.OnParamChanged(this, paramName, paramData);
+            PushTableImageValue(acqPositionModel);
+        }
+
+        private void ScanDirection_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            RaiseParamChanged("ScanDirection", this.scanDirection_cbx.SelectedIndex);
+        }
+
+        private void BedNumber_LostFocus(object sender, RoutedEventArgs e)
+        {
+            RaiseParamChanged("BedNumber", this.bedNumber_tbx.Text);
+        }
+
+        private void OverlappingRange_LostFocus(object sender, RoutedEventArgs e)
+        {
+            RaiseParamChanged("OverlappingRange", this.overlappingRange_tbx.Text);
+        }
+
+        private void ScanOnExtender_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseParamChanged("bScanOnExtender", this.scanOnExtender_cbx.IsChecked == true);
+        }
     }
 }

@@ -360,17 +360,6 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                     gatedScanParam.gatedStopCriteria.generalStopCriteria.nTotalTime = TimeConvertToServer(StopDateUnit.ToString(), StopTime);
                     gatedScanParam.gatedStopCriteria.generalStopCriteria.ndateUnit = Convert.ToInt32(StopDateUnit);
                 }
-                if (detectorImageParam != null)
-                {
-                    if (!string.IsNullOrEmpty(detectorImageParam.strEnergySession))
-                    {
-                        // Reassigning the list resets Energcy to its first window through the
-                        // EnergySetDataSource setter. The user's choice is lost before the lookup
-                        // below.
-                        EnergySetDataSource = energySets;
-                    }
-                }
-
                 if (EnergySetDataSource != null)
                 {
                     if (!string.IsNullOrEmpty(Energcy))

@@ -33,9 +33,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         private bool bChangedValue = false;
         #endregion
         /// <summary>
-        /// StopConditionGeneralModel stays null here. Only SetVisibility with a Static scan type
-        /// creates it. Energy and detector changes, stop-time input and the public GetParams and
-        /// SetParams all use it, so they need a Static scan type first.
+        /// StopConditionGeneralModel stays null here. Only SetVisibility with a Static or gated scan
+        /// type creates it. Energy and detector changes, stop-time input and the public GetParams
+        /// and SetParams all use it, so they need such a scan type first.
         /// </summary>
         public AcqMainCtrlViewModel()
         {
@@ -57,7 +57,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         }
 
         /// <summary>
-        /// Scan types other than Static leave every panel collapsed.
+        /// Scan types other than Static and gated leave every panel collapsed.
         /// </summary>
         public AcqMainCtrlViewModel(NovelScanType AcqType) : this()
         {
@@ -75,7 +75,19 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         public AcqImageSetModel AcqImageSet { get; set; }
         public NovelGatingViewModule GatingViewModule { get; set; }
         public AcqEnergyAndCorrectionModel AcqEnergyCorrectionModel { get; set; }
-        public AcqStopConditionGeneralModel StopConditionGeneralModel { get; set; }
+        private AcqStopConditionGeneralModel stopConditionGeneralModel;
+        /// <summary>
+        /// Raises its change, so the stop-condition view follows the model that SetScanType makes.
+        /// </summary>
+        public AcqStopConditionGeneralModel StopConditionGeneralModel
+        {
+            get { return stopConditionGeneralModel; }
+            set
+            {
+                stopConditionGeneralModel = value;
+                OnPropertyChanged("StopConditionGeneralModel");
+            }
+        }
 
         public GantryDetectorMode CurrentDetectorMode { get; set; }
 
@@ -100,8 +112,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         {
             scanType = AcqType;
             CurrentDetectorMode = detectorMode;
-            // For Static, this replaces StopConditionGeneralModel with a new one. Any earlier
-            // stop-condition values are dropped.
+            // For Static and gated, this replaces StopConditionGeneralModel with a new one. Any
+            // earlier stop-condition values are dropped.
             SetVisibility(scanType);
             NovelSPECTAcqConfigItem[] patientPositions = NovelSPECTAcqConfig.Instance.GetPatientPositions(AcqType, detectorMode);
             NovelSPECTAcqConfigItem[] energyPreset = NovelSPECTAcqConfig.Instance.GetEnergySessions();
@@ -293,6 +305,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             switch (scanType)
             {
                 case NovelScanType.ENovelScanType_Static:
+                case NovelScanType.scanGatedAcq:
                     StopConditionGeneralModel = new AcqStopConditionGeneralModel();
                     MainCtrlModel.StopConditionGeneralVisibility = Visibility.Visible;
                     MainCtrlModel.HeartVisibility = Visibility.Visible;
