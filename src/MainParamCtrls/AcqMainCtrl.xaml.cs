@@ -152,6 +152,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                         // This is a direct cast, so paramData of another type throws
                         // InvalidCastException into the catch below.
                         NovelScanLocationParam.GantryDetectorMode mode = (NovelScanLocationParam.GantryDetectorMode)paramData;
+                        this.AcqMain.AcqPositionModel.DetectorMode = mode;
                         ObservableCollection<NovelSPECTAcqConfigItem> ItemCollection = new ObservableCollection<NovelSPECTAcqConfigItem>();
                         // The patient position list is rebuilt from configuration for the stored
                         // scan type and the new detector mode, replacing the old list.

@@ -531,6 +531,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             // Lists are rebuilt for the record's detector mode before the sub-models take their
             // values, so chosen items can be found in the fresh sources.
             SetScanType(scanType, locationScanParam.eDetectorMode);
+            AcqPositionModel.DetectorMode = locationScanParam.eDetectorMode;
             AcqPositionModel.SetParams(locationScanParam);
             AcqDetectorSet.SetParams(detectorImageParam);
             AcqImageSet.SetParams(detectorImageParam);
