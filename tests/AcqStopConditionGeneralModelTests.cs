@@ -47,6 +47,40 @@ namespace NovelSPECTGatingActivity.Tests
         }
 
         [Fact]
+        public void ATimeWithAFractionIsDroppedWhenTheUnitTurnsWhole()
+        {
+            AcqStopConditionGeneralModel model = new AcqStopConditionGeneralModel();
+            model.IsTimeEnable = true;
+            model.StopDateUnit = "3";
+            model.StopTime = "1.5";
+
+            model.StopDateUnit = "1";
+            NovelGatedScanParam scanParam = new NovelGatedScanParam();
+            model.GetParams(ref scanParam.locationScanParam, ref scanParam.detectorImageParam, ref scanParam);
+
+            Assert.Null(model.StopTime);
+        }
+
+        [Theory]
+        [InlineData("0", "3600")]
+        [InlineData("3", "1.5")]
+        [InlineData("3", "16.9")]
+        public void StopTimeComesBackInItsOwnUnit(string strUnit, string strTime)
+        {
+            AcqStopConditionGeneralModel model = new AcqStopConditionGeneralModel();
+            model.StopDateUnit = strUnit;
+            model.StopTime = strTime;
+            NovelGatedScanParam scanParam = new NovelGatedScanParam();
+
+            model.GetParams(ref scanParam.locationScanParam, ref scanParam.detectorImageParam, ref scanParam);
+            AcqStopConditionGeneralModel loaded = new AcqStopConditionGeneralModel();
+            loaded.SetParams(scanParam.detectorImageParam, scanParam);
+
+            Assert.Equal(strUnit, loaded.StopDateUnit);
+            Assert.Equal(strTime, loaded.StopTime);
+        }
+
+        [Fact]
         public void CountsAndBeatsOutsideTheirRangesAreIgnored()
         {
             AcqStopConditionGeneralModel model = new AcqStopConditionGeneralModel();
@@ -92,6 +126,10 @@ namespace NovelSPECTGatingActivity.Tests
             Assert.Equal("Tl201 167keV", loaded.Energcy);
             Assert.Equal(2, loaded.EnergySetDataSource.Count);
             Assert.Equal(400, loaded.HeartHit);
+
+            scanParam.gatedStopCriteria.generalStopCriteria.strReachOnEnergySet = "";
+            loaded.GetParams(ref scanParam.locationScanParam, ref scanParam.detectorImageParam, ref scanParam);
+            Assert.Equal("Tl201 167keV", scanParam.gatedStopCriteria.generalStopCriteria.strReachOnEnergySet);
         }
 
         [Fact]
@@ -122,18 +160,31 @@ namespace NovelSPECTGatingActivity.Tests
             Assert.Equal("earlier", scanParam.gatedStopCriteria.generalStopCriteria.strReachOnEnergySet);
         }
 
+        [Fact]
+        public void AnEmptyOrMissingWindowListSelectsNoWindow()
+        {
+            AcqStopConditionGeneralModel model = new AcqStopConditionGeneralModel();
+            model.UpDateSource(Windows("Tl201"));
+
+            model.EnergySetDataSource = new ObservableCollection<EnergySet>();
+            Assert.Null(model.Energcy);
+            model.UpDateSource(Windows("Tl201"));
+            model.UpDateSource(null);
+            Assert.Null(model.Energcy);
+        }
+
         [Theory]
         [InlineData(0, new[] { "0" }, "0")]
         [InlineData(1, new[] { "1" }, "1")]
         [InlineData(2, new[] { "0", "1", "3", "2" }, "2")]
-        [InlineData(-1, new[] { "0", "1", "3", "2" }, "")]
+        [InlineData(-1, null, "")]
         public void DetectorListNarrowsToOneDetectorOnlyForASingleDetector(int nDetector, string[] expectedValues, string strDetector)
         {
             AcqStopConditionGeneralModel model = new AcqStopConditionGeneralModel();
 
             model.UpdateDetectorDataSource(nDetector);
 
-            Assert.Equal(expectedValues, model.DetectorDataSource.Select(d => d.Value).ToArray());
+            Assert.Equal(expectedValues, model.DetectorDataSource?.Select(d => d.Value).ToArray());
             Assert.Equal(strDetector, model.Detector);
         }
     }

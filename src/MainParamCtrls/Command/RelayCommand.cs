@@ -21,9 +21,13 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Command
         }
 
         /// <summary>
-        /// The ICommand event is declared, but this class never raises it.
+        /// The ICommand event that WPF listens on; its handlers are handed on to CanExcuteChanged.
         /// </summary>
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged
+        {
+            add { CanExcuteChanged += value; }
+            remove { CanExcuteChanged -= value; }
+        }
 
         public bool CanExecute(object parameter)
         {

@@ -146,12 +146,13 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             NovelMatrix = detectorImaging.nMatrixX.ToString() + "x" + detectorImaging.nMatrixY.ToString();
             if (detectorImaging.vecSingleDetectorInfo != null && detectorImaging.vecSingleDetectorInfo.Count > 0)
             {
+                // The record alone says which detectors are on. Both are cleared first, so the
+                // at-least-one rule keeps no detector that the record leaves off or leaves out.
+                detector1 = detector2 = false;
                 foreach (var thisDetInfo in detectorImaging.vecSingleDetectorInfo)
                 {
                     if (thisDetInfo.eDetectorIndex == NovelSPECTAcqDefine.NovelDetectorImaging.NovelDetectorIndex.NOVEL_DETECTOR_INDEX_UP)
                     {
-                        // Detectors are set in list order. Because of the at-least-one rule,
-                        // turning Detector1 off can be ignored if Detector2 is not yet on.
                         Detector1 = thisDetInfo.bDetectorUsed;
                         DetView1 = thisDetInfo.strDetViewID;
                     }
@@ -161,6 +162,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                         DetView2 = thisDetInfo.strDetViewID;
                     }
                 }
+                OnPropertyChanged("Detector1");
+                OnPropertyChanged("Detector2");
             }
             EnergyPreset = detectorImaging.strEnergySession;
             return true;

@@ -713,7 +713,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
 
             if (locationParam.bDefaultAcqTableHeight)
             {
-                TableHeight = SPECTAcqParamFun.dTableHeightDefault;
+                TableHeight = locationParam.nDefaultTableHeight;
             }
             else
             {

@@ -38,9 +38,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             {
                 energySetSource = value;
                 OnPropertyChanged("EnergySetDataSource");
-                // Selects the first energy window whenever the list is replaced. An empty list
-                // makes FirstOrDefault return null, and the name lookup then throws.
-                Energcy = energySetSource.FirstOrDefault().strEnergySetName;
+                // Selects the first energy window whenever the list is replaced. A null or empty
+                // list leaves no window selected.
+                Energcy = energySetSource?.FirstOrDefault()?.strEnergySetName;
             }
         }
 
@@ -290,9 +290,10 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 {
                     //秒
                     case "0":
-                        // Integer units use Convert.ToInt32, so text with a fraction throws
-                        // FormatException here. Only hours parse as a double.
-                        tempValue = Convert.ToInt32(val) * 1000;
+                        // Integer units take whole numbers only: text with a fraction, or too
+                        // large for an int, gives 0 and fails the range check. Only hours parse
+                        // as a double. The ms value is worked out as a double, so it cannot wrap.
+                        tempValue = int.TryParse(val, out int nSecond) ? nSecond * 1000.0 : 0;
                         if (1000 <= tempValue && tempValue <= 86400000)
                         {
                             tempString = val;
@@ -304,7 +305,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                         break;
                     //分
                     case "1":
-                        tempValue = Convert.ToInt32(val) * 60 * 1000;
+                        tempValue = int.TryParse(val, out int nMinute) ? nMinute * 60.0 * 1000 : 0;
                         if (60000 <= tempValue && tempValue <= 86400000)
                         {
                             tempString = val;
@@ -316,7 +317,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                         break;
                     //毫秒
                     case "2":
-                        tempValue = Convert.ToInt32(val);
+                        tempValue = int.TryParse(val, out int nMillisecond) ? nMillisecond : 0;
                         if (500 <= tempValue && tempValue <= 86400000)
                         {
                             tempString = val;
@@ -395,12 +396,11 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             if (gatedScanParam != null)
             {
                 IsTimeEnable = gatedScanParam.gatedStopCriteria.generalStopCriteria.bStopOnTime;
-                // StopTime is set before StopDateUnit, so it is checked against the old unit. The
-                // unit setter then checks it again against the loaded unit. Whole-unit division
-                // drops fractions, so 5400000 ms in hours shows as 1.
+                // The loaded unit is set first, so the loaded time is checked against its own
+                // unit. Hours keep their fraction, so 5400000 ms in hours shows as 1.5.
+                StopDateUnit = gatedScanParam.gatedStopCriteria.generalStopCriteria.ndateUnit.ToString();
                 StopTime = (TimeConvertToView(gatedScanParam.gatedStopCriteria.generalStopCriteria.ndateUnit.ToString(),
                     gatedScanParam.gatedStopCriteria.generalStopCriteria.nTotalTime.ToString())).ToString();
-                StopDateUnit = gatedScanParam.gatedStopCriteria.generalStopCriteria.ndateUnit.ToString();
 
                 if (detectorImageParam != null)
                 {
@@ -432,18 +432,18 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         }
 
         /// <summary>
-        /// Replaces the energy windows and selects the first. An empty collection throws.
+        /// Replaces the energy windows and selects the first. An empty collection selects none.
         /// </summary>
         public void UpDateSource(ObservableCollection<EnergySet> energySets)
         {
             EnergySetDataSource = energySets;
-            Energcy = energySets[0].strEnergySetName;
+            Energcy = energySets?.FirstOrDefault()?.strEnergySetName;
         }
 
         /// <summary>
-        /// Values 0 and 1 limit the list to that single detector. Any other value, including
-        /// negatives, ends with the full list because the else branch runs after the null
-        /// assignment. Detector is then cleared unless detectorValue matches a listed entry.
+        /// Values 0 and 1 limit the list to that single detector, and a negative value (no
+        /// detector on) clears it. Any other value gives the full list. Detector is then cleared
+        /// unless detectorValue matches a listed entry.
         /// </summary>
         public void UpdateDetectorDataSource(int detectorValue)
         {
@@ -453,7 +453,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             {
                 DetectorDataSource = null;
             }
-            if (detectorValue >= 0 && detectorValue < 2)
+            else if (detectorValue >= 0 && detectorValue < 2)
             {
                 var detectors = NovelAcqData.DetectorInfos.Where(dataSource => dataSource.Value == detectorValue.ToString());
                 foreach (var item in detectors)
@@ -489,12 +489,12 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         }
 
         /// <summary>
-        /// Converts stored milliseconds to the given unit with integer division. For example, 90000
-        /// ms in minutes gives 1.
+        /// Converts stored milliseconds to the given unit. Whole units use integer division, so
+        /// 90000 ms in minutes gives 1; hours keep the fraction, so 5400000 ms gives 1.5.
         /// </summary>
-        private int TimeConvertToView(string dateUnit, string timeValue)
+        private double TimeConvertToView(string dateUnit, string timeValue)
         {
-            int tempValue = 0;
+            double tempValue = 0;
             if (!string.IsNullOrEmpty(timeValue))
             {
                 switch (dateUnit)
@@ -513,7 +513,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                         break;
                     //小时
                     case "3":
-                        tempValue = (Convert.ToInt32(timeValue)) / 3600000;
+                        tempValue = (Convert.ToInt32(timeValue)) / 3600000.0;
                         break;
                 }
             }
@@ -522,7 +522,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
 
         /// <summary>
         /// Converts a view value to milliseconds. Only hours accept a fraction, so 1.5 h gives
-        /// 5400000. Integer units throw on decimal text.
+        /// 5400000, rounded to the nearest ms so that 16.9 h is not cut to 60839999. Integer units
+        /// throw on decimal text, which VerificationInput never lets into StopTime.
         /// </summary>
         private int TimeConvertToServer(string dateUnit, string timeValue)
         {
@@ -545,7 +546,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                         break;
                     //小时
                     case "3":
-                        tempValue = (int)(Convert.ToDouble(timeValue) * 3600000);
+                        tempValue = (int)Math.Round(Convert.ToDouble(timeValue) * 3600000);
                         break;
                 }
             }

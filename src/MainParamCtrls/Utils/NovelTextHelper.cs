@@ -58,35 +58,36 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
         private static void TextBoxControl_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Handled here means the key is allowed; it is inverted at the end to set e.Handled.
+            // With Shift held the top-row keys give symbols, so they are allowed only without it.
+            bool bNoShift = (e.KeyboardDevice.Modifiers & ModifierKeys.Shift) == 0;
             bool Handled = ((e.Key == Key.Delete)   //delete
                 || (e.Key == Key.Back)   //backspace
-                || (e.Key >= Key.D0 && e.Key <= Key.D9)   //数字
+                || (e.Key >= Key.D0 && e.Key <= Key.D9 && bNoShift)   //数字
                 || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9)    //小键盘数字
                 || (e.Key == Key.Tab || e.Key == Key.OemBackTab || e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Up || e.Key == Key.Down)
-                || (e.Key == Key.OemMinus || e.Key == Key.Subtract)
+                || ((e.Key == Key.OemMinus && bNoShift) || e.Key == Key.Subtract)
                 || (e.Key == Key.Return));
-            // The main-keyboard period is allowed for every number type; only the Decimal branch
+            // The main-keyboard period is allowed only for the Decimal type; the Decimal branch
             // below limits it to one and keeps it off an empty box.
-            Handled |= (e.Key == Key.OemPeriod);
+            Handled |= (e.Key == Key.OemPeriod && bNoShift) && GetNumberType((TextBox)sender) == (int)NumberType.Decimal;
 
             Handled |= ((e.KeyboardDevice.Modifiers == ModifierKeys.Control) && (e.Key == Key.A));
 
             TextBox txt = (sender as TextBox);   //限制一个小数点
             NumberType nType = (NumberType)GetNumberType(txt);
 
-            // This writes e.Handled directly, but it is overwritten at the end, so the minus key
-            // stays allowed anywhere in the text.
+            // The minus key is allowed only into an empty box, so it can only lead the number.
             if ((e.Key == Key.OemMinus || e.Key == Key.Subtract))//负号
             {
                 if (txt.Text.Length >= 1)
-                    e.Handled = false;
+                    Handled = false;
             }
 
             if (nType == NumberType.Decimal)
             {
                 string value = txt.Text;
 
-                Handled |= ((e.Key == Key.OemPeriod) || (e.Key == Key.Decimal));
+                Handled |= ((e.Key == Key.OemPeriod && bNoShift) || (e.Key == Key.Decimal));
 
                 if ((e.Key == Key.OemPeriod || e.Key == Key.Decimal))
                 {

@@ -33,9 +33,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         private bool bChangedValue = false;
         #endregion
         /// <summary>
-        /// StopConditionGeneralModel stays null here. Only SetVisibility with a Static or gated scan
-        /// type creates it. Energy and detector changes, stop-time input and the public GetParams
-        /// and SetParams all use it, so they need such a scan type first.
+        /// StopConditionGeneralModel is made here for every scan type, since energy and detector
+        /// changes, stop-time input and the public GetParams and SetParams all use it.
+        /// SetVisibility with a Static or gated scan type replaces it and shows its panel.
         /// </summary>
         public AcqMainCtrlViewModel()
         {
@@ -50,6 +50,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             AcqImageSet = new AcqImageSetModel();
             GatingViewModule = new NovelGatingViewModule();
             AcqEnergyCorrectionModel = new AcqEnergyAndCorrectionModel();
+            StopConditionGeneralModel = new AcqStopConditionGeneralModel();
             positionDataSource = new ObservableCollection<NovelSPECTAcqConfigItem>();
             orientatinDataSource = new ObservableCollection<NovelSPECTAcqConfigItem>();
             energies = new ObservableCollection<NovelSPECTAcqConfigItem>();

@@ -58,7 +58,8 @@ namespace NovelSPECTAcqParamControl.MorePositionCtrls.ViewModel
             set
             {
                 // Values at or beyond a limit are stored as that limit, e.g. anything above
-                // dTableHeightMax stores dTableHeightMax.
+                // dTableHeightMax stores dTableHeightMax. The change is raised either way, so the
+                // view shows the stored height.
                 if (value >= NovelSPECTAcqDefine.SPECTAcqParamFun.dTableHeightMax)
                     dDefinitionTableHeight = NovelSPECTAcqDefine.SPECTAcqParamFun.dTableHeightMax;
                 else if (value <= NovelSPECTAcqDefine.SPECTAcqParamFun.dTableHeightMin)
@@ -66,8 +67,8 @@ namespace NovelSPECTAcqParamControl.MorePositionCtrls.ViewModel
                 else
                 {
                     dDefinitionTableHeight = value;
-                    this.RaisePropertyChanged("DefinitionTableHeight");
                 }
+                this.RaisePropertyChanged("DefinitionTableHeight");
             }
         }
         /// <summary>
