@@ -67,9 +67,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
                 || (e.Key == Key.Tab || e.Key == Key.OemBackTab || e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Up || e.Key == Key.Down)
                 || ((e.Key == Key.OemMinus && bNoShift) || e.Key == Key.Subtract)
                 || (e.Key == Key.Return));
-            // The main-keyboard period is allowed only for the Decimal type; the Decimal branch
-            // below limits it to one and keeps it off an empty box.
-            Handled |= (e.Key == Key.OemPeriod && bNoShift) && GetNumberType((TextBox)sender) == (int)NumberType.Decimal;
+            // The main-keyboard period is allowed only by the Decimal branch below, which limits it
+            // to one and keeps it off an empty box.
 
             Handled |= ((e.KeyboardDevice.Modifiers == ModifierKeys.Control) && (e.Key == Key.A));
 
