@@ -63,8 +63,8 @@ namespace NovelSPECTAcqParamControl
             ScanSetting.Children.Add(elseInfoPanel);
 
             ScanSetting.UnregisterName("scanPart_wp");
-            NovelUILib.NovelSetScanPanel SetScanPanel = new NovelUILib.NovelSetScanPanel("其它设置", scanPart_wp);
-            ScanSetting.Children.Add(SetScanPanel);
+            NovelUILib.NovelSetScanPanel scanPartPanel = new NovelUILib.NovelSetScanPanel("其它设置", scanPart_wp);
+            ScanSetting.Children.Add(scanPartPanel);
 
             // InitUI runs after the sections are wrapped. It selects the first body part and
             // operator, and the SelectionChanged handlers write them into m_NovelGeneralScanParam.
@@ -219,16 +219,16 @@ namespace NovelSPECTAcqParamControl
 
 
 
-            NovelSPECTAcqConfigItem[] _operatorerItems = NovelSPECTAcqConfig.Instance.GetAllOperaters();
+            NovelSPECTAcqConfigItem[] _operatorItems = NovelSPECTAcqConfig.Instance.GetAllOperaters();
 
-            if (null != _operatorerItems && _operatorerItems.Length != 0)
+            if (null != _operatorItems && _operatorItems.Length != 0)
             {
-                for (int i = 0; i < _operatorerItems.Length; i++)
+                for (int i = 0; i < _operatorItems.Length; i++)
                 {
-                    if (null == _operatorerItems[i])
+                    if (null == _operatorItems[i])
                         continue;
 
-                    this.operatorName_cobx.Items.Add(_operatorerItems[i].Name.ToString());
+                    this.operatorName_cobx.Items.Add(_operatorItems[i].Name.ToString());
                 }
 
                 this.operatorName_cobx.SelectedIndex = 0;

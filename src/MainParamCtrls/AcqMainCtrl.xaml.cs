@@ -90,11 +90,11 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
             this.AcqMain.SetScanType(scanType, this.AcqMain.CurrentDetectorMode);
 
             // Lets the view model refresh the table preview whenever it raises a position action.
-            this.AcqMain.OnPositionAction(OnPostionAction);
+            this.AcqMain.OnPositionAction(OnPositionAction);
             this.DataContext = this.AcqMain;
         }
 
-        void OnPostionAction()
+        void OnPositionAction()
         {
             // A null AcqPositionModel leaves the preview unchanged.
             this.acqPosition.PushTableImageValue(this.AcqMain.AcqPositionModel);

@@ -34,13 +34,13 @@ namespace NovelSPECTAcqParamControl.MorePositionCtrls
             morePositionPanel.Children.Remove(positionInfo);
             // positionInfo is detached first because a WPF element can have only one parent. The
             // wrapped sections end up in the order they are added.
-            NovelUILib.NovelSetScanPanel morePositionPanel1 = new NovelUILib.NovelSetScanPanel("位置信息",positionInfo);
-            morePositionPanel.Children.Add(morePositionPanel1);
+            NovelUILib.NovelSetScanPanel positionInfoPanel = new NovelUILib.NovelSetScanPanel("位置信息",positionInfo);
+            morePositionPanel.Children.Add(positionInfoPanel);
 
 
             morePositionPanel.Children.Remove(tableHeightInfo);
-            NovelUILib.NovelSetScanPanel morePositionPanel2 = new NovelUILib.NovelSetScanPanel("床高度设置", tableHeightInfo);
-            morePositionPanel.Children.Add(morePositionPanel2);
+            NovelUILib.NovelSetScanPanel tableHeightPanel = new NovelUILib.NovelSetScanPanel("床高度设置", tableHeightInfo);
+            morePositionPanel.Children.Add(tableHeightPanel);
 
 
 

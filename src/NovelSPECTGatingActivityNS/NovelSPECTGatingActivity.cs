@@ -399,10 +399,10 @@ namespace NovelSPECTGatingActivityNS
             {
                 string strCmdUID = _CurrentScanParam.NCmdUID.ToString();
 
-                string severPath = NetworkConnection.GetServerPath();
+                string serverPath = NetworkConnection.GetServerPath();
                 // Images go under the server path, then the command UID, then an "Acquired"
                 // folder.
-                acqFilePath = severPath + "\\" + strCmdUID + "\\Acquired";
+                acqFilePath = serverPath + "\\" + strCmdUID + "\\Acquired";
 
                 RegisterDTO registerDTO = null;
                 // Registration data is taken only from the first inputer, and only when it is a
@@ -477,10 +477,10 @@ namespace NovelSPECTGatingActivityNS
                     {
                         this.advanceSettingControl.SetBodyPart(bodyPart);
                     }
-                    string operator1 = registerDTO.CheckInfo.OperateDoctorName;
-                    if (!string.IsNullOrEmpty(operator1))
+                    string operatorName = registerDTO.CheckInfo.OperateDoctorName;
+                    if (!string.IsNullOrEmpty(operatorName))
                     {
-                        this.advanceSettingControl.SetOperName(operator1);
+                        this.advanceSettingControl.SetOperName(operatorName);
                     }
                 }
             }

@@ -32,7 +32,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         private double SPECTBedMoveOffset =
             Convert.ToDouble(NovelMedicalPlatformConfig.Instance().GetConfigValueDouble("SystemConfig\\ScanConfig\\SPECTBedMoveOffset")) / 10.0;
 
-        public double DetectorWith => fieldOfViewDimensions;
+        public double DetectorWidth => fieldOfViewDimensions;
 
         private ObservableCollection<NovelSPECTAcqConfigItem> patientOrientationsDataSource { get; set; } =
             new ObservableCollection<NovelSPECTAcqConfigItem>();
@@ -79,15 +79,15 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// <summary>
         ///     病员体位
         /// </summary>
-        private ObservableCollection<NovelSPECTAcqConfigItem> positionType;
+        private ObservableCollection<NovelSPECTAcqConfigItem> _PatientOrientationsDataSource;
 
 
         public ObservableCollection<NovelSPECTAcqConfigItem> PatientOrientationsDataSource
         {
-            get { return positionType; }
+            get { return _PatientOrientationsDataSource; }
             set
             {
-                positionType = value;
+                _PatientOrientationsDataSource = value;
                 OnPropertyChanged("PatientOrientationsDataSource");
             }
         }
@@ -726,7 +726,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// <summary>
         ///     重新更新体位数据集合
         /// </summary>
-        private void UpdateOrientationsDataSource(int positonID, NovelScanLocationParam.GantryDetectorMode detectorMode)
+        private void UpdateOrientationsDataSource(int positionID, NovelScanLocationParam.GantryDetectorMode detectorMode)
         {
             // Rebuilding the list clears the collection the view is bound to, which can reset the
             // selected orientation. The value saved here is written back at the end. This happens
@@ -734,7 +734,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             var strTemp = PatientOrientationType;
 
             NovelSPECTAcqConfigItem[] items =
-                NovelSPECTAcqDefine.NovelSPECTAcqConfig.Instance.GetPatientOrientations((NovelScanLocationParam.NovelPatientPositionType)positonID, detectorMode);
+                NovelSPECTAcqDefine.NovelSPECTAcqConfig.Instance.GetPatientOrientations((NovelScanLocationParam.NovelPatientPositionType)positionID, detectorMode);
             // If the config returns null, the previous list is kept as it is.
             if (null != items)
             {
@@ -776,7 +776,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             {
                 // With the extender on, the start may sit below zero by the bed move offset plus
                 // one detector width. Both config values are divided by 10 when read.
-                ScanPositionMin = -(SPECTBedMoveOffset + DetectorWith);
+                ScanPositionMin = -(SPECTBedMoveOffset + DetectorWidth);
                 ScanPositionMax = 200;
             }
             else
@@ -836,30 +836,30 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                     // This expression must stay identical to moveLength in ValidateStartPosition.
                     // If they differ, the clamped start would no longer keep the end position
                     // inside the allowed range.
-                    EndTablePosition = (Convert.ToDouble(StartTablePosition) + (Convert.ToDouble(BedNumber) * DetectorWith - (Convert.ToDouble(BedNumber) - 1) * OverlappingRange)).ToString();
+                    EndTablePosition = (Convert.ToDouble(StartTablePosition) + (Convert.ToDouble(BedNumber) * DetectorWidth - (Convert.ToDouble(BedNumber) - 1) * OverlappingRange)).ToString();
                 }
                 else
                 {
-                    EndTablePosition = (Convert.ToDouble(StartTablePosition) - (Convert.ToDouble(BedNumber) * DetectorWith - (Convert.ToDouble(BedNumber) - 1) * OverlappingRange)).ToString();
+                    EndTablePosition = (Convert.ToDouble(StartTablePosition) - (Convert.ToDouble(BedNumber) * DetectorWidth - (Convert.ToDouble(BedNumber) - 1) * OverlappingRange)).ToString();
                 }
             }
             else
             {
-                EndTablePosition = (Convert.ToDouble(StartTablePosition) + DetectorWith).ToString();
+                EndTablePosition = (Convert.ToDouble(StartTablePosition) + DetectorWidth).ToString();
             }
         }
 
         /// <summary>
         /// 验证起始位置
         /// </summary>
-        /// <param name="positon"></param>
-        private void ValidateStartPosition(string positon)
+        /// <param name="position"></param>
+        private void ValidateStartPosition(string position)
         {
-            if (positon.Contains("-"))
+            if (position.Contains("-"))
             {
                 StartTablePosition = "-" + StartTablePosition.Replace("-", " ").Trim();
             }
-            var scanStartingPosition = Convert.ToDouble(positon);
+            var scanStartingPosition = Convert.ToDouble(position);
 
             var scanPositionMin = 0.0;
             var scanPositionMax = 200.0;
@@ -867,12 +867,12 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             // that ScanOnExtenderChanged sets for the bound controls.
             if (IsScanOnExtenderEnable)
             {
-                scanPositionMin = -(SPECTBedMoveOffset + DetectorWith);
+                scanPositionMin = -(SPECTBedMoveOffset + DetectorWidth);
             }
             // moveLength is the total distance covered by all bed steps: each bed adds one
             // detector width, and each joint between beds takes away one overlap. Example: with
-            // DetectorWith 40, BedNumber 3 and OverlappingRange 5, moveLength = 3*40 - 2*5 = 110.
-            var moveLength = Convert.ToDouble(BedNumber) * DetectorWith - (Convert.ToDouble(BedNumber) - 1) * OverlappingRange;
+            // DetectorWidth 40, BedNumber 3 and OverlappingRange 5, moveLength = 3*40 - 2*5 = 110.
+            var moveLength = Convert.ToDouble(BedNumber) * DetectorWidth - (Convert.ToDouble(BedNumber) - 1) * OverlappingRange;
 
             // With direction 0 the scan runs toward larger positions, so the start must leave room
             // for moveLength below the maximum. Example: with max 200 and moveLength 110, the

@@ -21,7 +21,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         #region 私有变量
         private NovelScanType scanType;
         private ObservableCollection<NovelSPECTAcqConfigItem> positionDataSource;
-        private ObservableCollection<NovelSPECTAcqConfigItem> orientatinDataSource;
+        private ObservableCollection<NovelSPECTAcqConfigItem> orientationDataSource;
         private ObservableCollection<NovelSPECTAcqConfigItem> energies;
         private ObservableCollection<NovelValue> collimatorDataSource;
         private ObservableCollection<NovelValue> probeModeDataSource;
@@ -52,7 +52,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             AcqEnergyCorrectionModel = new AcqEnergyAndCorrectionModel();
             StopConditionGeneralModel = new AcqStopConditionGeneralModel();
             positionDataSource = new ObservableCollection<NovelSPECTAcqConfigItem>();
-            orientatinDataSource = new ObservableCollection<NovelSPECTAcqConfigItem>();
+            orientationDataSource = new ObservableCollection<NovelSPECTAcqConfigItem>();
             energies = new ObservableCollection<NovelSPECTAcqConfigItem>();
             InitCtrls();
         }
@@ -118,8 +118,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             SetVisibility(scanType);
             NovelSPECTAcqConfigItem[] patientPositions = NovelSPECTAcqConfig.Instance.GetPatientPositions(AcqType, detectorMode);
             NovelSPECTAcqConfigItem[] energyPreset = NovelSPECTAcqConfig.Instance.GetEnergySessions();
-            NM_CollimatorParam[] cores = NovelSPECTAcqConfig.Instance.GetAllCollimators(false);
-            NovelSPECTAcqConfigItem[] PMTItem = NovelSPECTAcqConfig.Instance.GetGATED_DetectorModes();
+            NM_CollimatorParam[] collimators = NovelSPECTAcqConfig.Instance.GetAllCollimators(false);
+            NovelSPECTAcqConfigItem[] detectorModes = NovelSPECTAcqConfig.Instance.GetGATED_DetectorModes();
 
             positionDataSource = new ObservableCollection<NovelSPECTAcqConfigItem>();
             // The patient-position and energy-session arrays must not be null. Unlike collimators
@@ -137,9 +137,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
 
             collimatorDataSource = new ObservableCollection<NovelValue>();
             // A null or empty collimator array gives an empty source, not a null one.
-            if (cores != null && cores.Length != 0)
+            if (collimators != null && collimators.Length != 0)
             {
-                foreach (var item in cores)
+                foreach (var item in collimators)
                 {
                     NovelValue novelValue = new NovelValue();
                     novelValue.Name = item.strCollName;
@@ -158,15 +158,15 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
 
             // If no detector modes are returned, probeModeDataSource is not rebuilt. The list from
             // an earlier call is reassigned below, or null on the first call.
-            if (PMTItem != null && PMTItem.Length != 0)
+            if (detectorModes != null && detectorModes.Length != 0)
             {
                 probeModeDataSource = new ObservableCollection<NovelValue>();
-                for (int i = 0; i < PMTItem.Length; i++)
+                for (int i = 0; i < detectorModes.Length; i++)
                 {
                     NovelValue novelValue = new NovelValue()
                     {
-                        Name = PMTItem[i].Name,
-                        Value = PMTItem[i].ID.ToString(),
+                        Name = detectorModes[i].Name,
+                        Value = detectorModes[i].ID.ToString(),
                     };
                     probeModeDataSource.Add(novelValue);
                 }
@@ -418,7 +418,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         /// </summary>
         public void OnCalcTablePositionCommand()
         {
-            OnCacTablePosition();
+            OnCalcTablePosition();
         }
 
         public void OnInputStopTimeCommand()
@@ -435,7 +435,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         /// The model recalculates first, then PositionAction runs, so the listener sees the new
         /// table position.
         /// </summary>
-        private void OnCacTablePosition()
+        private void OnCalcTablePosition()
         {
             if (AcqPositionModel != null)
             {

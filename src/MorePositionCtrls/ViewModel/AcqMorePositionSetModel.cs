@@ -33,13 +33,13 @@ namespace NovelSPECTAcqParamControl.MorePositionCtrls.ViewModel
         public AcqMorePositionSetModel()
         {
             this.TableHeightSetModel = new TableHeightModel();
-            this.TableHeightSelectionChanged = new RelayCommandExc(TabelHeightSelectedChanged);
+            this.TableHeightSelectionChanged = new RelayCommandExc(TableHeightSelectedChanged);
         }
         /// <summary>
         /// AcqPositionModel must be set first or this throws. Both flags are checked on their own,
         /// so if both are true the custom height wins because it is assigned last.
         /// </summary>
-        private void TabelHeightSelectedChanged()
+        private void TableHeightSelectedChanged()
         {
             if (TableHeightSetModel.UseDefaultTableHeight)
                 AcqPositionModel.TableHeight = this.TableHeightSetModel.DefaultTableHeight;
