@@ -138,8 +138,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                         // An empty value is ignored and the previous table height is kept.
                         if (!string.IsNullOrEmpty(paramData.ToString()))
                         {
-                            double celValue = Convert.ToDouble(paramData);
-                            this.AcqMain.AcqPositionModel.TableHeight = celValue;
+                            this.AcqMain.AcqPositionModel.TableHeight = Convert.ToDouble(paramData);
                         }
                         break;
                     case "ScanPart":

@@ -82,13 +82,13 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                 // The position model itself becomes the side view's EventHandler.
                 this.SideViewControl.EventHandler = acqPosition;
                 // 配置扫描位置重叠范围
-                this.SideViewControl.ScanPositionOverlap = (double)acqPosition.OverlappingRange;
+                this.SideViewControl.ScanPositionOverlap = acqPosition.OverlappingRange;
                 // 1cm=10mm  开始位置（床cm）
                 this.SideViewControl.ScanStartPosition = Convert.ToDouble(acqPosition.StartTablePosition) * 10;
                 // 次数
                 this.SideViewControl.ScanPositionCount = acqPosition.BedNumber;
 
-                this.SideViewControl.ScanByTableIn = acqPosition.ScanDirection.Equals(0) ? true : false;
+                this.SideViewControl.ScanByTableIn = acqPosition.ScanDirection.Equals(0);
             }
         }
 

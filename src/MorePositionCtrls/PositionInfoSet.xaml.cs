@@ -56,7 +56,7 @@ namespace NovelSPECTAcqParamControl.MorePositionCtrls
                 SideViewControl.ScanStartPosition = Convert.ToDouble(acqPosition.StartTablePosition)*10;
                 SideViewControl.ScanPositionCount = acqPosition.BedNumber;
                 // ScanDirection 0 means scan by table-in; any other value gives false.
-                SideViewControl.ScanByTableIn = (acqPosition.ScanDirection.Equals(0) ? true : false);
+                SideViewControl.ScanByTableIn = acqPosition.ScanDirection.Equals(0);
             }
         }
 

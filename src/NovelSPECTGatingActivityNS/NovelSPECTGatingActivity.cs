@@ -270,10 +270,9 @@ namespace NovelSPECTGatingActivityNS
 
                         for (int i = 0; i < realTime.VecCursOfHearBeatsPerMin.Count; i++)
                         {
-                            var cur = realTime.VecCursOfHearBeatsPerMin[i];
                             var pointData = new BarCharCtrl.PointData();
                             pointData.Index = i;
-                            pointData.Value = cur;
+                            pointData.Value = realTime.VecCursOfHearBeatsPerMin[i];
                             this.gatingParamControl.barHeartChar.UpdateChart(pointData);
                         }
                     }
@@ -283,10 +282,9 @@ namespace NovelSPECTGatingActivityNS
 
                         for (int i = 0; i < realTime.VecCursOfmsPerHeartBeat.Count; i++)
                         {
-                            var cur = realTime.VecCursOfmsPerHeartBeat[i];
                             var pointData = new BarCharCtrl.PointData();
                             pointData.Index = i;
-                            pointData.Value = cur;
+                            pointData.Value = realTime.VecCursOfmsPerHeartBeat[i];
                             this.gatingParamControl.barHeartChar.UpdateChart(pointData);
                         }
                     }

@@ -30,7 +30,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// The config value is divided by 10, the same scaling used for the detector width above.
         /// </summary>
         private double SPECTBedMoveOffset =
-            Convert.ToDouble(NovelMedicalPlatformConfig.Instance().GetConfigValueDouble("SystemConfig\\ScanConfig\\SPECTBedMoveOffset")) / 10.0;
+            NovelMedicalPlatformConfig.Instance().GetConfigValueDouble("SystemConfig\\ScanConfig\\SPECTBedMoveOffset") / 10.0;
 
         public double DetectorWidth => fieldOfViewDimensions;
 
@@ -620,7 +620,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 {
                     if (!string.IsNullOrEmpty(item.Value))
                     {
-                        if (item.Value.ToString().Equals(((int)(locationParam.eDetectorMode)).ToString()))
+                        if (item.Value.Equals(((int)(locationParam.eDetectorMode)).ToString()))
                         {
                             this.ProbeModeType = item.Name;
                             break;

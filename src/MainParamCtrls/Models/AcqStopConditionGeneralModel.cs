@@ -358,7 +358,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 // leaves the earlier values in the scan parameters.
                 if (!string.IsNullOrEmpty(StopDateUnit) && !string.IsNullOrEmpty(StopTime))
                 {
-                    gatedScanParam.gatedStopCriteria.generalStopCriteria.nTotalTime = TimeConvertToServer(StopDateUnit.ToString(), StopTime);
+                    gatedScanParam.gatedStopCriteria.generalStopCriteria.nTotalTime = TimeConvertToServer(StopDateUnit, StopTime);
                     gatedScanParam.gatedStopCriteria.generalStopCriteria.ndateUnit = Convert.ToInt32(StopDateUnit);
                 }
                 if (EnergySetDataSource != null)
@@ -464,8 +464,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             }
             else
             {
-                var detectors = NovelAcqData.DetectorInfos.Select(dataSource => dataSource);
-                foreach (var item in detectors)
+                foreach (var item in NovelAcqData.DetectorInfos)
                 {
                     newDetectorSource.Add(item);
                 }
