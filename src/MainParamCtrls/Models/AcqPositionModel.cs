@@ -17,7 +17,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// <summary>
         ///     探头参数
         /// </summary>
-        private double tableHeight = 100.0;
+        private double tableHeight = SPECTAcqParamFun.dTableHeightDefault;
 
         /// <summary>
         ///     病人FOV宽度

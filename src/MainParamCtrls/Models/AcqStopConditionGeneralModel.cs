@@ -150,15 +150,15 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             set
             {
                 stopDateUnit = value;
-                // Unit "3" is hours, the only unit that accepts a decimal value, so NumberType 2
+                // Unit "3" is hours, the only unit that accepts a decimal value, so NumberType.Decimal
                 // lets the view allow a fraction.
                 if (value == "3")
                 {
-                    NumberType = 2;
+                    NumberType = (int)Utils.NumberType.Decimal;
                 }
                 else
                 {
-                    NumberType = 1;
+                    NumberType = (int)Utils.NumberType.Integer;
                 }
                 OnPropertyChanged("StopDateUnit");
 
