@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using NovelSPECTAcqDefine;
 using NovelSPECTAcqParamControl.MainParamCtrls.Models;
+using NovelSPECTAcqParamControl.MainParamCtrls.Utils;
 using Xunit;
 
 namespace NovelSPECTGatingActivity.Tests
@@ -31,7 +32,7 @@ namespace NovelSPECTGatingActivity.Tests
             model.StopTime = strTime;
 
             Assert.Equal(bKept ? strTime : null, model.StopTime);
-            Assert.Equal(strUnit == "3" ? 2 : 1, model.NumberType);
+            Assert.Equal((int)(strUnit == "3" ? NumberType.Decimal : NumberType.Integer), model.NumberType);
         }
 
         [Fact]
