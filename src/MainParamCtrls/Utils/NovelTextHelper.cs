@@ -57,10 +57,10 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
         /// </summary>
         private static void TextBoxControl_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // Handled here means the key is allowed; it is inverted at the end to set e.Handled.
+            // bAllowed is inverted at the end to set e.Handled.
             // With Shift held the top-row keys give symbols, so they are allowed only without it.
             bool bNoShift = (e.KeyboardDevice.Modifiers & ModifierKeys.Shift) == 0;
-            bool Handled = ((e.Key == Key.Delete)   //delete
+            bool bAllowed = ((e.Key == Key.Delete)   //delete
                 || (e.Key == Key.Back)   //backspace
                 || (e.Key >= Key.D0 && e.Key <= Key.D9 && bNoShift)   //数字
                 || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9)    //小键盘数字
@@ -70,7 +70,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
             // The main-keyboard period is allowed only by the Decimal branch below, which limits it
             // to one and keeps it off an empty box.
 
-            Handled |= ((e.KeyboardDevice.Modifiers == ModifierKeys.Control) && (e.Key == Key.A));
+            bAllowed |= ((e.KeyboardDevice.Modifiers == ModifierKeys.Control) && (e.Key == Key.A));
 
             TextBox txt = (sender as TextBox);   //限制一个小数点
             NumberType nType = (NumberType)GetNumberType(txt);
@@ -79,14 +79,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
             if ((e.Key == Key.OemMinus || e.Key == Key.Subtract))//负号
             {
                 if (txt.Text.Length >= 1)
-                    Handled = false;
+                    bAllowed = false;
             }
 
             if (nType == NumberType.Decimal)
             {
                 string value = txt.Text;
 
-                Handled |= ((e.Key == Key.OemPeriod && bNoShift) || (e.Key == Key.Decimal));
+                bAllowed |= ((e.Key == Key.OemPeriod && bNoShift) || (e.Key == Key.Decimal));
 
                 if ((e.Key == Key.OemPeriod || e.Key == Key.Decimal))
                 {
@@ -94,13 +94,13 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
                     // box.
                     if (value.Contains(".") || (string.IsNullOrWhiteSpace(value))) //防止空字符和多个“.”
                     {
-                        Handled = false;
+                        bAllowed = false;
                     }
                 }
             }
 
             // Setting e.Handled to true swallows the key before the TextBox sees it.
-            e.Handled = (!Handled);
+            e.Handled = (!bAllowed);
         }
     }
 
